@@ -54,13 +54,18 @@ namespace KIgCingeBD
         }
 
         /// <summary>
-        /// Each call replaces the channel. The previous channel is not closed here. The two values
-        /// are kept so InicializaServer can rebuild the same endpoint.
+        /// Each call replaces the channel. The previous channel, usually faulted after a dropped
+        /// connection, is aborted here. The two values are kept so InicializaServer can rebuild
+        /// the same endpoint.
         /// </summary>
         public void Set_Appserver(String valueA, String valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+            {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
             ServiceWrapper<KIgCingeBD.ServiceReference.IKIgCingeWCF> service = new ServiceWrapper<ServiceReference.IKIgCingeWCF>(valueA, valueB);
             // The contract requires a session, so server-side state such as login and chosen
             // company belongs to this channel. Replacing it starts an empty session.
