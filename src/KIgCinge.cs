@@ -77,20 +77,19 @@ namespace KIgCingeBD
         {
             try
             {
-                object AS_ApplyUpdates = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 // A null result is turned into DBNull.Value so the COM client gets a Null variant
                 // rather than Empty.
-                if (AS_ApplyUpdates == null)
+                if (result == null)
                 {
                     return (DBNull.Value);
                 }
-                return AS_ApplyUpdates;
+                return result;
 
             }
             catch (System.ServiceModel.FaultException e)
             {
-                String st = e.Message;
-                throw new System.Runtime.InteropServices.COMException(st);
+                throw new System.Runtime.InteropServices.COMException(e.Message);
             }
             catch (System.ServiceModel.CommunicationException exception)
             {
@@ -98,22 +97,22 @@ namespace KIgCingeBD
                 // exception leaves the catch block as it is and is not wrapped by the sibling
                 // catches below. The retry also assigns ErrorCount, as the out parameter requires.
                 InicializaServer();
-                object AS_ApplyUpdates = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (AS_ApplyUpdates == null)
+                object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
                     return (DBNull.Value);
                 }
-                return AS_ApplyUpdates;
+                return result;
             }
             catch (System.TimeoutException e2)
             {
                 InicializaServer();
-                object AS_ApplyUpdates = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (AS_ApplyUpdates == null)
+                object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
                     return (DBNull.Value);
                 }
-                return AS_ApplyUpdates;
+                return result;
             }
             catch (Exception e)
             {
@@ -150,11 +149,11 @@ namespace KIgCingeBD
             }
             try
             {
-                object AS_GetRecords = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref p_params, ref OwnerData);
+                object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref p_params, ref OwnerData);
                 // Params is always reset to "" after a successful call, so any values the server
                 // writes into p_params are not passed back to the caller.
                 Params = "";
-                return AS_GetRecords;
+                return result;
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -163,16 +162,16 @@ namespace KIgCingeBD
             catch (System.ServiceModel.CommunicationException e1)
             {
                 InicializaServer();
-                object AS_GetRecords = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref p_params, ref OwnerData);
+                object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref p_params, ref OwnerData);
                 Params = "";
-                return AS_GetRecords;
+                return result;
             }
             catch (System.TimeoutException e2)
             {
                 InicializaServer();
-                object AS_GetRecords = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref p_params, ref OwnerData);
+                object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref p_params, ref OwnerData);
                 Params = "";
-                return AS_GetRecords;
+                return result;
             }
             catch (Exception e)
             {
@@ -197,8 +196,7 @@ namespace KIgCingeBD
 
             try
             {
-                object AS_DataRequest = com.AS_DataRequest(ProviderName, p_data);
-                return AS_DataRequest;
+                return com.AS_DataRequest(ProviderName, p_data);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -209,8 +207,7 @@ namespace KIgCingeBD
                 // Only communication errors reconnect here. A timeout is reported to the client
                 // with the inactivity message.
                 InicializaServer();
-                object AS_DataRequest = com.AS_DataRequest(ProviderName, p_data);
-                return AS_DataRequest;
+                return com.AS_DataRequest(ProviderName, p_data);
             }
             catch (System.TimeoutException e2)
             {
@@ -228,8 +225,7 @@ namespace KIgCingeBD
         {
             try
             {
-                object AS_GetProviderNames = com.AS_GetProviderNames();
-                return AS_GetProviderNames;
+                return com.AS_GetProviderNames();
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -238,8 +234,7 @@ namespace KIgCingeBD
             catch (System.ServiceModel.CommunicationException e1)
             {
                 InicializaServer();
-                object AS_GetProviderNames = com.AS_GetProviderNames();
-                return AS_GetProviderNames;
+                return com.AS_GetProviderNames();
             }
             catch (System.TimeoutException e2)
             {
@@ -255,8 +250,7 @@ namespace KIgCingeBD
         {
             try
             {
-                object AS_GetParams = com.AS_GetParams(ProviderName, ref OwnerData);
-                return AS_GetParams;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -265,8 +259,7 @@ namespace KIgCingeBD
             catch (System.ServiceModel.CommunicationException e1)
             {
                 InicializaServer();
-                object AS_GetParams = com.AS_GetParams(ProviderName, ref OwnerData);
-                return AS_GetParams;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (System.TimeoutException e2)
             {
@@ -282,8 +275,7 @@ namespace KIgCingeBD
         {
             try
             {
-                object AS_RowRequest = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return AS_RowRequest;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -292,8 +284,7 @@ namespace KIgCingeBD
             catch (System.ServiceModel.CommunicationException e1)
             {
                 InicializaServer();
-                object AS_RowRequest = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return AS_RowRequest;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (System.TimeoutException e2)
             {
@@ -539,8 +530,7 @@ namespace KIgCingeBD
             try
             {
                 object[] vD = (object[])pDataIN;
-                int mR = com.GenerarRMT(vD);
-                return mR;
+                return com.GenerarRMT(vD);
             }
             catch (System.ServiceModel.FaultException faultM)
             {
