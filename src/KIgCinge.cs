@@ -387,26 +387,26 @@ namespace KIgCingeBD
 
         public int Generic(object pDataIN, out object pDataOUT)
         {
-            object[] pP;
+            object[] pObj;
             // A COM Null becomes a one-element array holding "", because the contract needs an
             // object[]. Any other value must already be an object[], and that cast runs outside
             // the try.
             if (pDataIN is DBNull)
             {
-                pP = new object[1];
-                pP[0] = "";
+                pObj = new object[1];
+                pObj[0] = "";
             }
             else
             {
-                pP = (object[])pDataIN;
+                pObj = (object[])pDataIN;
             }
 
             try
             {
-                object[] mArr;
-                int mResult = com.Generic(pP, out mArr);
+                object[] pOUT;
+                int mResult = com.Generic(pObj, out pOUT);
 
-                pDataOUT = mArr;
+                pDataOUT = pOUT;
                 return mResult;
             }
             catch (System.ServiceModel.FaultException faultM)
@@ -495,12 +495,12 @@ namespace KIgCingeBD
         {
             try
             {
-                object[] pP = (object[])pArrPrograma;
-                object[] pPOUT;
+                object[] pObj = (object[])pArrPrograma;
+                object[] pOUT;
 
-                com.BuscarPathProgramaArreglo(pP, pStParams, pStTipUsua, pStCodUsua, out pPOUT);
+                com.BuscarPathProgramaArreglo(pObj, pStParams, pStTipUsua, pStCodUsua, out pOUT);
 
-                pDataOUT = pPOUT;
+                pDataOUT = pOUT;
 
             }
             catch (System.ServiceModel.FaultException faultM)
@@ -529,8 +529,8 @@ namespace KIgCingeBD
         {
             try
             {
-                object[] vD = (object[])pDataIN;
-                return com.GenerarRMT(vD);
+                object[] pObj = (object[])pDataIN;
+                return com.GenerarRMT(pObj);
             }
             catch (System.ServiceModel.FaultException faultM)
             {
