@@ -19,8 +19,8 @@ namespace KIgCingeBD
         private object g_data_in;
         private object g_data_out;
         private String g_Txterror;
-        private String g_valueA;
-        private String g_valueB;
+        private String g_host;
+        private String g_port;
 
         /// <summary>
         /// This is the text added to communication and timeout errors in calls that do not
@@ -46,7 +46,7 @@ namespace KIgCingeBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
@@ -60,8 +60,8 @@ namespace KIgCingeBD
         /// </summary>
         public void Set_Appserver(String valueA, String valueB)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = valueA;
+            g_port = valueB;
             if (com != null)
             {
                 ((System.ServiceModel.IClientChannel)com).Abort();
